@@ -716,7 +716,7 @@ using FlexLM_Message;
                 string folder = System.IO.Path.GetDirectoryName(asm.Location);
 
                 // The file is looked up beside the entry assembly.
-                string filename = folder + @"\proxy_settings.xml";
+                string filename = System.IO.Path.Combine(folder, "proxy_settings.xml");
 
                 if (File.Exists(filename))
                 {
