@@ -161,7 +161,8 @@ using FlexLM_Message;
             }
             else if(locId>0)
             {
-                // Greater than zero only when a PUT returned 201 with a numeric Location header.
+                // Greater than zero only when a PUT returned 201 with a numeric id in its Location
+                // header.
                 return locId;
             }
             else if (deleted == "Deleted")
@@ -342,10 +343,18 @@ using FlexLM_Message;
 
                 throw new EMSException(sOutput, "0");
             }
-
-            // Reached only on success, so response and readStream are never null here.
-            response.Close();
-            readStream.Close();
+            finally
+            {
+                // Also reached when reading the response throws, so the connection is released.
+                if (response != null)
+                {
+                    response.Close();
+                }
+                if (readStream != null)
+                {
+                    readStream.Close();
+                }
+            }
 
             return sOutput;
         }
@@ -362,6 +371,7 @@ using FlexLM_Message;
             //Initiate HTTP Protocol choosen as part of the initailization
             httpRequest = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(combineURI);
 
+            proxySettings.InitWebProxy(httpRequest);
             //Create an HTTP request with the EMS target and parameters from config 
             httpRequest.Method = "DELETE";
             httpRequest.Accept = "application/vnd.ems.v12";
@@ -412,9 +422,17 @@ using FlexLM_Message;
                 }
                 throw new EMSException(sOutput, "0");
             }
-
-            response.Close();
-            readStream.Close();
+            finally
+            {
+                if (response != null)
+                {
+                    response.Close();
+                }
+                if (readStream != null)
+                {
+                    readStream.Close();
+                }
+            }
 
             return sOutput;
         }
@@ -492,11 +510,11 @@ using FlexLM_Message;
                 response = (System.Net.HttpWebResponse)httpRequest.GetResponse();
                 status = response.StatusCode;
 
-                // The Location value is parsed as a 16-bit number. "123" gives 123. A missing
-                // header gives 0. Text that is not a number throws FormatException, and a value
-                // above 32767 throws OverflowException. Neither is caught by the WebException
-                // handler.
-                locId = status == System.Net.HttpStatusCode.Created ? Convert.ToInt16(response.Headers["Location"]) : 0;
+                // The id is the last segment of the Location value, so "123" and
+                // "http://host/ems/customers/123" both give 123. A missing header or a last segment
+                // that is not a number gives 0.
+                string location = status == System.Net.HttpStatusCode.Created ? response.Headers["Location"] : null;
+                Int32.TryParse(location?.Substring(location.LastIndexOf('/') + 1), out locId);
 
                 //Read back the response stream from EMS server
                 System.Text.Encoding encode = System.Text.Encoding.UTF8;
@@ -523,9 +541,17 @@ using FlexLM_Message;
 
                 throw new EMSException(sOutput, "0");
             }
-            
-            response.Close();
-            readStream.Close();
+            finally
+            {
+                if (response != null)
+                {
+                    response.Close();
+                }
+                if (readStream != null)
+                {
+                    readStream.Close();
+                }
+            }
 
             return sOutput;
         }
@@ -605,7 +631,7 @@ using FlexLM_Message;
                 //This is used later while using this token in other functions
                 if (response.Cookies.Count > 0)
                 {
-                    string uniqueSessionId = response.Cookies["JSESSIONID"].Value.ToString();      
+                    string uniqueSessionId = response.Cookies["JSESSIONID"]?.Value.ToString();      
                     if (uniqueSessionId != null)
                     {
                         this.token = new EMSToken(uniqueSessionId);
@@ -639,9 +665,17 @@ using FlexLM_Message;
 
                 throw new EMSException(sOutput, "0");
             }
-
-            response.Close();
-            readStream.Close();
+            finally
+            {
+                if (response != null)
+                {
+                    response.Close();
+                }
+                if (readStream != null)
+                {
+                    readStream.Close();
+                }
+            }
 
             return sOutput;
         }

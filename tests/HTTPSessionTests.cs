@@ -4,6 +4,8 @@ using System.Configuration;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
 using System.Xml;
 using System.Xml.Serialization;
 using EMS;
@@ -38,6 +40,38 @@ public sealed class StandIn : IDisposable
     {
         server.Stop();
     }
+}
+
+/// <summary>
+/// Answers the first request sent to a free port of 127.0.0.1 with one fixed reply, for answers the
+/// stand-in does not give, and keeps that request's method and target.
+/// </summary>
+public sealed class OneReply
+{
+    public readonly string Address = "http://127.0.0.1:" + StandIn.FreePort() + "/ems/";
+    private readonly Task<string> request;
+
+    public OneReply(HttpStatusCode status, string header, string value, string body)
+    {
+        var listener = new HttpListener();
+        listener.Prefixes.Add(Address);
+        listener.Start();
+        request = Task.Run(() =>
+        {
+            HttpListenerContext context = listener.GetContext();
+            context.Request.InputStream.CopyTo(Stream.Null);
+            context.Response.StatusCode = (int)status;
+            if (header != null)
+            {
+                context.Response.Headers[header] = value;
+            }
+            context.Response.Close(Encoding.UTF8.GetBytes(body), false);
+            listener.Close();
+            return context.Request.HttpMethod + " " + context.Request.RawUrl;
+        });
+    }
+
+    public string Request => request.Result;
 }
 
 public class HTTPSessionTests : IClassFixture<StandIn>
@@ -136,6 +170,12 @@ public class HTTPSessionTests : IClassFixture<StandIn>
 
         var refused = Assert.Throws<EMSException>(() => LoginSession("wrong").processRequest());
         Assert.Equal("<error>Wrong user name or password</error>", refused.Message);
+
+        var otherCookie = new OneReply(HttpStatusCode.OK, "Set-Cookie", "route=a; Path=/", "<ok/>");
+        Settings("false", otherCookie.Address, null);
+        HTTPSession noSession = LoginSession(StandIn.Password);
+        Assert.IsType<XmlDocument>(noSession.processRequest());
+        Assert.Null(noSession.token);
     }
 
     [Fact]
@@ -158,6 +198,10 @@ public class HTTPSessionTests : IClassFixture<StandIn>
         XmlNodeList names = listed.SelectNodes("/customers/customer/name");
         Assert.Single(names);
         Assert.Equal(name, names[0].InnerText);
+
+        var createdAt = new OneReply(HttpStatusCode.Created, "Location", standIn.BaseAddress + "customers/40000", "");
+        Settings("false", createdAt.Address, null);
+        Assert.Equal(40000, Send("customers", Xml(NewCustomer(name)), token, "PUT"));
     }
 
     [Fact]
@@ -183,6 +227,19 @@ public class HTTPSessionTests : IClassFixture<StandIn>
 
         var missing = Assert.Throws<EMSException>(() => Send("customers/" + id, None(), token, "GET"));
         Assert.Contains("customers/" + id, missing.Message);
+
+        var proxy = new OneReply(HttpStatusCode.NoContent, null, null, "");
+        HTTPSession.proxySettings = new ProxySettings { stateValue = true };
+        HTTPSession.proxySettings.InitHost(proxy.Address, null);
+        try
+        {
+            Assert.Equal(true, Send("customers/" + id, null, token, "DELETE"));
+        }
+        finally
+        {
+            HTTPSession.proxySettings = new ProxySettings();
+        }
+        Assert.Equal("DELETE " + standIn.BaseAddress + "customers/" + id + "?", proxy.Request);
     }
 
     [Fact]
