@@ -262,11 +262,11 @@ using FlexLM_Message;
             System.Net.HttpWebRequest httpRequest;
             
             //Build URL Parameter string from URL properties 
-            StringBuilder requestParameters = buildQueryParameters();
+            StringBuilder queryParameters = buildQueryParameters();
             
             string completeURI = getCompleteURI();
             // The "?" is always added, so an empty parameter set yields "base/uri?".
-            string combineURI =string.Format("{0}?{1}",completeURI,requestParameters);
+            string combineURI =string.Format("{0}?{1}",completeURI,queryParameters);
 
 
             //Initiate HTTP Protocol choosen as part of the initailization
@@ -288,8 +288,7 @@ using FlexLM_Message;
                 }
             }
 
-            // This is the field, not the local builder of the same name, so it must be non-null
-            // here.
+            // The requestParameters dictionary must be non-null here.
             if (this.requestParameters.ContainsKey("XML"))
             {
                 httpRequest.ContentType = "text/xml";
@@ -363,10 +362,10 @@ using FlexLM_Message;
         {
             System.Net.HttpWebRequest httpRequest;
             //Build URL Parameter string from URL properties 
-            StringBuilder requestParameters = buildQueryParameters();
+            StringBuilder queryParameters = buildQueryParameters();
 
             string completeURI = getCompleteURI();
-            string combineURI = string.Format("{0}?{1}", completeURI, requestParameters);
+            string combineURI = string.Format("{0}?{1}", completeURI, queryParameters);
 
             //Initiate HTTP Protocol choosen as part of the initailization
             httpRequest = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(combineURI);
@@ -442,7 +441,7 @@ using FlexLM_Message;
             System.Net.HttpWebRequest httpRequest;
 
             //Build URL Parameter string from URL properties 
-            StringBuilder requestParameters = buildQueryParameters();
+            StringBuilder queryParameters = buildQueryParameters();
 
             string completeURI = getCompleteURI();
 
@@ -475,7 +474,7 @@ using FlexLM_Message;
             
             // PUT and POST send the parameters as the body rather than the query string. The
             // length is in UTF-8 bytes, so a two-byte character counts as 2.
-            byte[] data = System.Text.Encoding.UTF8.GetBytes(requestParameters.ToString());
+            byte[] data = System.Text.Encoding.UTF8.GetBytes(queryParameters.ToString());
             // Must be set before GetRequestStream opens the body.
             httpRequest.ContentLength = data.Length;
 
@@ -573,7 +572,7 @@ using FlexLM_Message;
             httpRequest.CookieContainer = this.cookieContainer;
             
             //Build URL Parameter string from URL properties 
-            StringBuilder requestParameters = buildQueryParameters();
+            StringBuilder queryParameters = buildQueryParameters();
 
             //the token.SessionId == null refers to whether the cookieContainer was populated or not
             proxySettings.InitWebProxy(httpRequest);
@@ -596,7 +595,7 @@ using FlexLM_Message;
             {
                 httpRequest.ContentType = "application/x-www-form-urlencoded";
             }
-            byte[] data = System.Text.Encoding.UTF8.GetBytes(requestParameters.ToString());
+            byte[] data = System.Text.Encoding.UTF8.GetBytes(queryParameters.ToString());
             httpRequest.ContentLength = data.Length;
 
             Stream dataStream = null;
