@@ -756,18 +756,16 @@ using FlexLM_Message;
                     XmlDocument doc = new XmlDocument();
                     doc.XmlResolver = null;
 
-                    string xmlText = File.ReadAllText(filename);
-                    doc.InnerXml = xmlText;
+                    doc.InnerXml = File.ReadAllText(filename);
 
                     //read proxyState
-                    XmlNodeList nodeList = doc.GetElementsByTagName("proxyState");
-                    if (nodeList.Count > 0)
+                    XmlNodeList stateNodes = doc.GetElementsByTagName("proxyState");
+                    if (stateNodes.Count > 0)
                     {
-                        XmlNode Node = nodeList.Item(0);
-                        string String = Node.InnerXml.ToLower();
+                        string proxyState = stateNodes.Item(0).InnerXml.ToLower();
 
                         // Case-insensitive. Only "enable", "1" or "use" turn the proxy on.
-                        this.stateValue = String.Equals("enable") || String.Equals("1") || String.Equals("use");
+                        this.stateValue = proxyState.Equals("enable") || proxyState.Equals("1") || proxyState.Equals("use");
                     }
                     else
                     {
@@ -777,21 +775,19 @@ using FlexLM_Message;
 
                     //read host
                     string host = null;
-                    XmlNodeList hostNode = doc.GetElementsByTagName("host");
-                    if (hostNode.Count > 0)
+                    XmlNodeList hostNodes = doc.GetElementsByTagName("host");
+                    if (hostNodes.Count > 0)
                     {
-                        XmlNode Node = hostNode.Item(0);
-                        host = Node.InnerXml;
+                        host = hostNodes.Item(0).InnerXml;
                     }
 
                     //read port
                     string port = null;
 
-                    XmlNodeList portNode = doc.GetElementsByTagName("port");
-                    if (portNode.Count > 0)
+                    XmlNodeList portNodes = doc.GetElementsByTagName("port");
+                    if (portNodes.Count > 0)
                     {
-                        XmlNode Node = portNode.Item(0);
-                        port = Node.InnerXml;
+                        port = portNodes.Item(0).InnerXml;
                     }
 
                     // Host is parsed before credentials, and a separate port element overrides any
@@ -799,19 +795,17 @@ using FlexLM_Message;
                     this.InitHost(host, port);
 
                     //read username
-                    XmlNodeList usernameNode = doc.GetElementsByTagName("userName");
-                    if (usernameNode.Count > 0)
+                    XmlNodeList usernameNodes = doc.GetElementsByTagName("userName");
+                    if (usernameNodes.Count > 0)
                     {
-                        XmlNode Node = usernameNode.Item(0);
-                        this.usernameValue = Node.InnerXml;
+                        this.usernameValue = usernameNodes.Item(0).InnerXml;
                     }
 
                     //read password
-                    XmlNodeList passwordNode = doc.GetElementsByTagName("password");
-                    if (passwordNode.Count > 0)
+                    XmlNodeList passwordNodes = doc.GetElementsByTagName("password");
+                    if (passwordNodes.Count > 0)
                     {
-                        XmlNode Node = passwordNode.Item(0);
-                        this.passwordValue = Node.InnerXml;
+                        this.passwordValue = passwordNodes.Item(0).InnerXml;
                     }
                 }
                 else
