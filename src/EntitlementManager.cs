@@ -169,7 +169,7 @@ using FlexLM_Message;
             {
                 return true;
             }
-            else if (httpStatus == System.Net.HttpStatusCode.NoContent && allow204== true)
+            else if (httpStatus == System.Net.HttpStatusCode.NoContent && allow204)
             {
                 return true;
             }
@@ -199,11 +199,11 @@ using FlexLM_Message;
 
                     if (entry.Key == "XML")
                     {                      
-                        paramString = paramString.Append(entry.Value);
+                        paramString.Append(entry.Value);
                     }
                     else
                     {
-                        paramString = paramString.AppendFormat("{0}={1}", entry.Key, entry.Value);
+                        paramString.AppendFormat("{0}={1}", entry.Key, entry.Value);
                     }
 
                 }
@@ -315,8 +315,7 @@ using FlexLM_Message;
                 status = response.StatusCode;
                 
                 //Read back the response stream from EMS server
-                System.Text.Encoding encode = System.Text.Encoding.UTF8;
-                readStream = new StreamReader(response.GetResponseStream(), encode);
+                readStream = new StreamReader(response.GetResponseStream(), System.Text.Encoding.UTF8);
 
                 //Read all the output stream
                 sOutput = readStream.ReadToEnd();
@@ -327,7 +326,7 @@ using FlexLM_Message;
                 // HttpWebRequest throws for 4xx and 5xx. When the server sent a body, that body
                 // becomes the EMSException message. Connection-level failures have no response and
                 // use the exception text instead.
-                var errResponse = (System.Net.HttpWebResponse)e.Response;
+                var errResponse = e.Response;
                 if (errResponse != null)
                 {
                     using (var reader = new StreamReader(errResponse.GetResponseStream()))
@@ -399,15 +398,14 @@ using FlexLM_Message;
                 status = response.StatusCode; 
                 
                 //Read back the response stream from EMS server
-                System.Text.Encoding encode = System.Text.Encoding.UTF8;
-                readStream = new StreamReader(response.GetResponseStream(), encode);
+                readStream = new StreamReader(response.GetResponseStream(), System.Text.Encoding.UTF8);
 
                 //Read all the output stream
                 sOutput = readStream.ReadToEnd();
             }
             catch (System.Net.WebException e)
             {
-                var errResponse = (System.Net.HttpWebResponse)e.Response;
+                var errResponse = e.Response;
                 if (errResponse != null)
                 {
                     using (var reader = new StreamReader(errResponse.GetResponseStream()))
@@ -516,8 +514,7 @@ using FlexLM_Message;
                 Int32.TryParse(location?.Substring(location.LastIndexOf('/') + 1), out locId);
 
                 //Read back the response stream from EMS server
-                System.Text.Encoding encode = System.Text.Encoding.UTF8;
-                readStream = new StreamReader(response.GetResponseStream(), encode);
+                readStream = new StreamReader(response.GetResponseStream(), System.Text.Encoding.UTF8);
 
                 //Read all the output stream
                 sOutput = readStream.ReadToEnd();
@@ -525,7 +522,7 @@ using FlexLM_Message;
             catch (System.Net.WebException e)
             {
 
-                var errResponse = (System.Net.HttpWebResponse)e.Response;
+                var errResponse = e.Response;
                 if (errResponse != null)
                 {
                     using (var reader = new StreamReader(errResponse.GetResponseStream()))
@@ -630,7 +627,7 @@ using FlexLM_Message;
                 //This is used later while using this token in other functions
                 if (response.Cookies.Count > 0)
                 {
-                    string uniqueSessionId = response.Cookies["JSESSIONID"]?.Value.ToString();      
+                    string uniqueSessionId = response.Cookies["JSESSIONID"]?.Value;      
                     if (uniqueSessionId != null)
                     {
                         this.token = new EMSToken(uniqueSessionId);
@@ -641,15 +638,14 @@ using FlexLM_Message;
                 }                    
 
                 //Read back the response stream from EMS server
-                System.Text.Encoding encode = System.Text.Encoding.UTF8;
-                readStream = new StreamReader(response.GetResponseStream(), encode);
+                readStream = new StreamReader(response.GetResponseStream(), System.Text.Encoding.UTF8);
 
                 //Read all the output stream
                 sOutput = readStream.ReadToEnd();
             }
             catch (System.Net.WebException e)
             {
-                var errResponse = (System.Net.HttpWebResponse)e.Response;
+                var errResponse = e.Response;
                 if (errResponse != null)
                 {
                     using (var reader = new StreamReader(errResponse.GetResponseStream()))
